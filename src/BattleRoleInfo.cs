@@ -22,12 +22,8 @@ public class BattleRoleInfo : MonoBehaviour {
 	private static readonly string DAMAGE_VFX_PATH = "Effect/Damage Effect";
 	private static readonly string HEAL_VFX_PATH = "Effect/huixue";
 
-	/// <summary>
-	/// Color takes 0 to 1 channels, so values over 1 clamp and these show as bright mixes, not the
-	/// named shades.
-	/// </summary>
-	private static readonly Color recoverMPColor = new Color(0, 181, 255);
-	private static readonly Color critsColor = new Color(255, 210, 0);  
+	private static readonly Color recoverMPColor = new Color(0 / 255f, 181 / 255f, 255 / 255f);
+	private static readonly Color critsColor = new Color(255 / 255f, 210 / 255f, 0 / 255f);
 
     private  bool isEnemy;
     private BattleInfo.Character character;

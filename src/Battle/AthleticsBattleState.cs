@@ -1,0 +1,10 @@
+namespace Battle
+{
+    public enum AthleticsBattleState
+    {
+        BeforeBattleStart,
+        InTheBattle,
+        BattleEnd,
+        WaitingForBattle
+    }
+}
