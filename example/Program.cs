@@ -48,15 +48,7 @@ public static class Program
     static string Describe(BagItem slot)
     {
         Transform at = slot.transform;
-        string text = "at (" + Number(at.localPosition.x) + ", " + Number(at.localPosition.y) + "), border";
-        Transform borders = at.Find("equidps_kuang");
-        for (int i = 0; i < borders.childCount; i++)
-        {
-            if (borders.GetChild(i).gameObject.activeSelf)
-            {
-                text += " " + borders.GetChild(i).gameObject.name;
-            }
-        }
+        string text = "at (" + Number(at.localPosition.x) + ", " + Number(at.localPosition.y) + "), border " + Scenes.ShownBorder(slot);
         UISprite icon = at.Find("equip_pic/Icon").GetComponent<UISprite>();
         if (!icon.gameObject.activeSelf)
         {

@@ -87,6 +87,23 @@ public static class Scenes
         return bag.grid.transform.GetChild(index).GetComponent<BagItem>();
     }
 
+    /// <summary>
+    /// The names of the quality borders the slot shows.
+    /// </summary>
+    public static string ShownBorder(BagItem slot)
+    {
+        List<string> shown = new List<string>();
+        Transform borders = slot.transform.Find("equidps_kuang");
+        for (int i = 0; i < borders.childCount; i++)
+        {
+            if (borders.GetChild(i).gameObject.activeSelf)
+            {
+                shown.Add(borders.GetChild(i).gameObject.name);
+            }
+        }
+        return string.Join(" ", shown);
+    }
+
     public static BattleRoleInfo BuildRolePanel(Transform parent, string name)
     {
         GameObject panel = Child(parent, name);

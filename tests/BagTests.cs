@@ -5,20 +5,6 @@ using Xunit;
 
 public class BagTests : SceneTest
 {
-    static string Border(BagItem slot)
-    {
-        string shown = "";
-        Transform borders = slot.transform.Find("equidps_kuang");
-        for (int i = 0; i < borders.childCount; i++)
-        {
-            if (borders.GetChild(i).gameObject.activeSelf)
-            {
-                shown += borders.GetChild(i).gameObject.name;
-            }
-        }
-        return shown;
-    }
-
     static UISprite Icon(BagItem slot)
     {
         return slot.transform.Find("equip_pic/Icon").GetComponent<UISprite>();
@@ -35,13 +21,13 @@ public class BagTests : SceneTest
         BagScrollView bag = Scenes.OpenBag(new List<ItemInfo> { new ItemInfo { itemId = 1003, count = 4 }, null });
 
         BagItem item = Scenes.Slot(bag, 0);
-        Assert.Equal("blue", Border(item));
+        Assert.Equal("blue", Scenes.ShownBorder(item));
         Assert.Equal("20038", Icon(item).spriteName);
         Assert.Equal("4", Label(item, "NumLabel").text);
         Assert.Equal("钢盾", Label(item, "NameLabel").text);
 
         BagItem empty = Scenes.Slot(bag, 1);
-        Assert.Equal("gray", Border(empty));
+        Assert.Equal("gray", Scenes.ShownBorder(empty));
         Assert.False(Icon(empty).gameObject.activeSelf);
         Assert.False(Label(empty, "NumLabel").gameObject.activeSelf);
         Assert.False(Label(empty, "NameLabel").gameObject.activeSelf);
@@ -65,7 +51,7 @@ public class BagTests : SceneTest
         Scenes.Slot(bag, 1).OnMouseClick();
         Assert.Same(popup, ToolUse.Instance);
         Assert.Equal("龙鳞甲", Label(popup.bagItem, "NameLabel").text);
-        Assert.Equal("orenge", Border(popup.bagItem));
+        Assert.Equal("orenge", Scenes.ShownBorder(popup.bagItem));
     }
 
     [Fact]
@@ -108,7 +94,7 @@ public class BagTests : SceneTest
 
         foreach (BagItem slot in new[] { initFirst, awakeFirst })
         {
-            Assert.Equal("purple", Border(slot));
+            Assert.Equal("purple", Scenes.ShownBorder(slot));
             Assert.Equal("法杖", Label(slot, "NameLabel").text);
         }
     }
