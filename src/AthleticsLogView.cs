@@ -57,8 +57,12 @@ public class AthleticsLogView : BaseUIContent {
 
         BattleInfo battleInfo = param.Get("战斗数据") as BattleInfo;
         AddBattleInfo(battleInfo);
-        battleState = AthleticsBattleState.BeforeBattleStart;
-        isBattleOver = false;
+        // A battle still replaying keeps its state; the queued one starts after it has ended.
+        if (isBattleOver)
+        {
+            battleState = AthleticsBattleState.BeforeBattleStart;
+            isBattleOver = false;
+        }
     }
 
     public void Update()
@@ -84,13 +88,17 @@ public class AthleticsLogView : BaseUIContent {
                 break;
             case AthleticsBattleState.BattleEnd:
                 battleEndTime += dt;
-                // Set on the first BattleEnd tick, which also stops Update, so the 2000 ms wait
-                // below only sees one dt and never reaches WaitingForBattle.
-                isBattleOver = true;
+                // After a 2000 ms wait the next queued battle starts; with none queued, Update stops
+                // in WaitingForBattle until show queues one.
                 if (battleEndTime > 2000)
                 {
                     EnterBattleState(AthleticsBattleState.WaitingForBattle);
                     battleEndTime = 0;
+                    isBattleOver = battleInfoList.Count == 0;
+                    if (!isBattleOver)
+                    {
+                        EnterBattleState(AthleticsBattleState.BeforeBattleStart);
+                    }
                 }
                 break;
             default:
@@ -149,8 +157,9 @@ public class AthleticsLogView : BaseUIContent {
         switch (state)
         {
             // Copies every action of the battle into the replay queue at once; null actions are
-            // dropped.
+            // dropped. The first action waits for no earlier battle's cost time.
             case AthleticsBattleState.InTheBattle:
+              battleActionDuration = 0;
               if (currentBattleInfo != null && currentBattleInfo.battleData != null)
               {
                   foreach (var action in currentBattleInfo.battleData.actions)

@@ -61,10 +61,18 @@ public class BattleTests : SceneTest
         AthleticsLogView view = Open("{'fightResult':1,'award':{'coin':5,'exp':9},'battleData':{" + Fighters + ",'actions':["
             + "{'type':0,'costTime':100,'active':{'pos':0,'name':'A','hp':500},'passive':[{'pos':1,'name':'B','hp':300}]},null,"
             + "{'type':3,'costTime':100,'active':{'pos':0,'name':'A','hp':500},'passive':[{'pos':1,'name':'B','hp':200}]}]}}");
+        Scenes.RunFrames(50);
+        // A battle shown while another replays waits in the queue until that one has ended.
+        Params next = new Params();
+        next.Set("战斗数据", JsonConvert.DeserializeObject<BattleInfo>("{'fightResult':0,'battleData':{" + Fighters + ",'actions':[]}}"));
+        UIManager.Instance.PopUI(view.gameObject, next);
         Scenes.RunFrames(2000);
 
-        Assert.Equal(new List<string> { "Lv.3 B 生命400\n", " ", "A攻击了B", "A对B施放了技能", "战斗胜利", "获得金币5", "获得经验9", " ", " " },
-            view.uiTextList.paragraphs);
+        List<string> log = new List<string> { "Lv.3 B 生命400\n", " ", "A攻击了B", "A对B施放了技能", "战斗胜利", "获得金币5", "获得经验9", " ", " " };
+        Assert.Equal(log, view.uiTextList.paragraphs);
+        Scenes.RunFrames(2000);
+        log.AddRange(new[] { "Lv.3 B 生命400\n", " ", "战斗失败", " ", " " });
+        Assert.Equal(log, view.uiTextList.paragraphs);
     }
 
     [Fact]

@@ -32,6 +32,16 @@ namespace UnityEngine
             return copy;
         }
 
+        /// <summary>Takes a GameObject with its children out of the scene at once, where Unity waits for the
+        /// frame's end.</summary>
+        public static void Destroy(Object target)
+        {
+            GameObject gameObject = (GameObject)target;
+            gameObject.SetActive(false);
+            gameObject.transform.parent = null;
+            Engine.objects.Remove(gameObject);
+        }
+
         internal object MemberwiseCopy()
         {
             return MemberwiseClone();
