@@ -141,13 +141,13 @@ public class BagItem : BaseUIContent
     {
         // "Textures/20036.png" gives "20036". A path without '/' gives the fallback "2304", and
         // extra dirs use only the second part.
-        string[] sz = path.Split('/');
-        if (sz.Length > 1)
+        string[] pathParts = path.Split('/');
+        if (pathParts.Length > 1)
         {
-            string[] sz2 = sz[1].Split('.');
-            if (sz2.Length > 0)
+            string[] fileNameParts = pathParts[1].Split('.');
+            if (fileNameParts.Length > 0)
             {
-                return sz2[0];
+                return fileNameParts[0];
             }
         }
         return "2304";

@@ -43,20 +43,20 @@ public class BattleRoleInfo : MonoBehaviour {
     {
         this.isEnemy = isEnemy;
 
-		GameObject damgeVFXGameObject = AssetManager.GetInstances().GetGameObject(DAMAGE_VFX_PATH);
-		damgeVFXGameObject.AddComponent<BattleVFX>();
-		damageVFX = damgeVFXGameObject.GetComponent<UI2DSpriteAnimation>();
-		damgeVFXGameObject.transform.parent = transform;
-		damgeVFXGameObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+		GameObject damageVFXGameObject = AssetManager.GetInstances().GetGameObject(DAMAGE_VFX_PATH);
+		damageVFXGameObject.AddComponent<BattleVFX>();
+		damageVFX = damageVFXGameObject.GetComponent<UI2DSpriteAnimation>();
+		damageVFXGameObject.transform.parent = transform;
+		damageVFXGameObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
         if (isEnemy)
         {
             // The VFX is mirrored toward the panel's outer edge: x 90 for an enemy, -95 for our
             // side.
-            damgeVFXGameObject.transform.localPosition = new Vector3(90.0f, -35, 0f);
+            damageVFXGameObject.transform.localPosition = new Vector3(90.0f, -35, 0f);
         }
         else
         {
-            damgeVFXGameObject.transform.localPosition = new Vector3(-95f, -35f,0f);
+            damageVFXGameObject.transform.localPosition = new Vector3(-95f, -35f,0f);
         }
 
 
