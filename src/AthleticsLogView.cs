@@ -40,12 +40,6 @@ public class AthleticsLogView : BaseUIContent {
         }
     }
 
-    protected FreeTypeFontParser freeTypeFonrParser {
-        get {
-            return FreeTypeFontParser.GetInstance();
-        }
-    }
-
     public void Awake(){
         battleInfoList = new List<BattleInfo>();
         battleActionList= new List<BattleInfo.Action>();
@@ -144,7 +138,7 @@ public class AthleticsLogView : BaseUIContent {
             if (MathUtility.IsOdd(character.pos))
             {
                 // Config text 21 takes level, name and hp in that order.
-                string attacker = freeTypeFonrParser.GetFreeTypeText(21, character.level.ToString(),character.name, character.hp.ToString());
+                string attacker = freeTypeFontParser.GetFreeTypeText(21, character.level.ToString(),character.name, character.hp.ToString());
                 team = team + attacker + "\n";
             }
         }
