@@ -104,8 +104,7 @@ public class AthleticsLogView : BaseUIContent {
     {
         // Waits in this state until the queue has a battle; an empty queue keeps the view here
         // every frame.
-        bool getFlag = GetBattleInfo();
-        if (getFlag == true && currentBattleInfo != null)
+        if (GetBattleInfo() && currentBattleInfo != null)
         {
             ShowCharacters(currentBattleInfo.battleData.character);
             EnterBattleState(AthleticsBattleState.InTheBattle);

@@ -190,7 +190,7 @@ public class BattleRoleInfo : MonoBehaviour {
             if (hpLabel != null)
             {
                 hpLabel.text = DisplayCharacterProperty(person.hp,character.hp);
-                float hpPct = (float)person.hp / (float)character.hp;
+                float hpPct = (float)person.hp / character.hp;
                 hpBar.value = hpPct;
                 // Exactly 0 hp shows the dead icon; any other value hides it again.
                 if (hpPct == 0)
@@ -204,7 +204,7 @@ public class BattleRoleInfo : MonoBehaviour {
 
                 if (character.mp != 0)
                 {
-                    float mpPct=(float)person.mp / (float)character.mp;
+                    float mpPct=(float)person.mp / character.mp;
                     mpBar.value = mpPct;
                 }
             }
